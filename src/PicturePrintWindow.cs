@@ -141,11 +141,11 @@ namespace DORDARIO.DzIMAGE.DzImageViewer
 			double originWidth = Math.Max(piMain.OriginWidth, dpcm);
 			// Each margin is at least 1 cm (96 / 2.54 ≈ 37.8 device units), even when the driver
 			// reports a smaller or negative unprintable border.
-			double topWidth = Math.Max(page_size.Width - (piMain.OriginWidth + piMain.ExtentWidth), dpcm);
+			double rightWidth = Math.Max(page_size.Width - (piMain.OriginWidth + piMain.ExtentWidth), dpcm);
 			double originHeight = Math.Max(piMain.OriginHeight, dpcm);
 			double bottomHeight= Math.Max(page_size.Height - (piMain.OriginHeight + piMain.ExtentHeight), dpcm);
 
-			uc_margin = new Thickness(originWidth, 0, topWidth, 0);
+			uc_margin = new Thickness(originWidth, 0, rightWidth, 0);
 			// 自転車操業
 			uc_width = page_size.Width - (uc_margin.Left + uc_margin.Right);
 
