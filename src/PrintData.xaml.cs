@@ -105,11 +105,11 @@ namespace DORDARIO.DzIMAGE.DzImageViewer
             info.Top = tb.TranslatePoint(new Point(0, 0), this.PrintDataGrid).Y;
             info.Height = tb.ActualHeight;
 
-            int CaretIndex;
+            int linesMoved;
             // Asking for int.MaxValue lines moves as far as possible and returns the count moved,
             // so lines = moved + 1.
-            tb.ContentStart.GetLineStartPosition(int.MaxValue, out CaretIndex);
-            info.LineCount = CaretIndex + 1;
+            tb.ContentStart.GetLineStartPosition(int.MaxValue, out linesMoved);
+            info.LineCount = linesMoved + 1;
 
             return info;
         }
