@@ -220,9 +220,8 @@ namespace DORDARIO.DzIMAGE.DzImageViewer
             uc.LoadImage(this.ownerfunc);
 
 
-            Size sz = new Size(page_size.Width, page_size.Height);
-            uc.Measure(sz);
-            uc.Arrange(new Rect(sz));
+            uc.Measure(page_size);
+            uc.Arrange(new Rect(page_size));
             uc.UpdateLayout();
 
             return uc;
